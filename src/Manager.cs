@@ -54,6 +54,7 @@ public class Manager : MonoBehaviour
             PlayerPrefs.SetInt("firstplay", 1);
             creditManager.addBalance(0,5000);
         }
+        PlayBackgroundMusic();
         // dontGo keeps the current scene; otherwise the game loads MainMenu after 0.2 seconds.
         if(!dontGo)
             Invoke("GotoMenu",0.2f);
