@@ -244,9 +244,9 @@ public class GameplayScript : MonoBehaviour {
 	IEnumerator EndGame()
 	{
 		SetLastCard ();
-		yield return new WaitForSeconds (1.2f);
 		takeButton.gameObject.SetActive (false);
 		passButton.gameObject.SetActive (false); //hide both controls
+		yield return new WaitForSeconds (1.2f);
 		UpdateScore (true, true,true);
 		foreach (Card card in enemy_cards) //show all enemy cards
 			card.ShowEnemyCard ();

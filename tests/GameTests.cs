@@ -233,6 +233,21 @@ public class GameTests
     }
 
     [Fact]
+    public void ClicksJustAfterTheLastPassDoNotEndTheRoundAgain()
+    {
+        Click("play");
+        Click("medium", 0.1f);
+        GameplayScript game = GameplayScript.instance;
+        game.isEnemyPassed = true;
+        Example.Type("pass");
+        Example.Type("pass");
+        Example.Type("take");
+        Example.Run(5.3f);
+        Assert.Equal(1, game.playerWins + game.enemyWins);
+        Assert.Equal("Round 2", game.roundPlate.text);
+    }
+
+    [Fact]
     public void AdFollowsEveryOtherRoundUntilAdsAreBought()
     {
         Click("play");
