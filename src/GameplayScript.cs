@@ -93,14 +93,14 @@ public class GameplayScript : MonoBehaviour {
 		Manager.instance.PlayClickSound ();
 		isPlayerPassed = false;
 		GetRandomCard ();
-		ChangeChal ();
+		ChangeTurn ();
 	}
 
 	public void OnPassClick()
 	{
 		Manager.instance.PlayClickSound ();
 		isPlayerPassed = true;
-		ChangeChal ();
+		ChangeTurn ();
 	}
 
 	void StartNewRound()
@@ -117,7 +117,7 @@ public class GameplayScript : MonoBehaviour {
 		passButton.gameObject.SetActive (true);
 	}
 
-	IEnumerator PlayEnemyChal()
+	IEnumerator PlayEnemyTurn()
 	{
 		yield return new WaitForSeconds (1f);
 		int passChance = 0;
@@ -160,7 +160,7 @@ public class GameplayScript : MonoBehaviour {
 				isEnemyPassed = true;
 			}
 		}
-		ChangeChal ();
+		ChangeTurn ();
 	}
 
 	void GetRandomCard()
@@ -202,7 +202,7 @@ public class GameplayScript : MonoBehaviour {
 		}
 	}
 
-	void ChangeChal()
+	void ChangeTurn()
 	{
 		// The round ends only when both flags are set together; a take clears the player's flag.
 		if (isEnemyPassed && isPlayerPassed)
@@ -218,7 +218,7 @@ public class GameplayScript : MonoBehaviour {
 				TurnPlate.text = "Enemy Turn";
 				takeButton.gameObject.SetActive (false);
 				passButton.gameObject.SetActive (false);
-				StartCoroutine (PlayEnemyChal ());
+				StartCoroutine (PlayEnemyTurn ());
 			}
 		}
 	}
